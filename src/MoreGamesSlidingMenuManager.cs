@@ -106,11 +106,7 @@ public class MoreGamesSlidingMenuManager : MonoBehaviour {
 		iTween.ScaleFrom(rateUsButton,iTween.Hash("x", 0, "y",0,"z", 0,"Time", 0.6f,"isLocal", true, "ignoretimescale", true));
 	}
 
-	/// <summary>
-	/// Unity calls OnDestroy with a capital O, so this lower-case method is not run by the engine
-	/// on its own.
-	/// </summary>
-	void onDestroy(){
+	void OnDestroy(){
 		if (Application.loadedLevelName.Equals ("Football_Match")) {
 			joystick.SetActive(true);
 		}
