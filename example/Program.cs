@@ -51,14 +51,15 @@ public static class Program {
 		string[] words = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
 		if(words.Length == 0) return;
 		string value = words.Length > 2 ? words[2] : null;
+		GameObject target = GameObject.Find(words[0]);
 		if(words[0] == "load"){
 			load(words[1]);
 		}else if(words[0] == "spawn"){
 			Object.Instantiate(Resources.Load(words[1]));
 		}else if(words[0] == "wait"){
 			Scene.run(float.Parse(words[1], CultureInfo.InvariantCulture));
-		}else if(GameObject.Find(words[0]) != null){
-			GameObject.Find(words[0]).SendMessage(words[1]);
+		}else if(target != null){
+			target.SendMessage(words[1]);
 		}else{
 			Type type = typeof(UFE).Assembly.GetType(words[0]) ?? typeof(UFE).Assembly.GetType("UnityEngine." + words[0]);
 			if(type == null) throw new ArgumentException("no object or type " + words[0]);
