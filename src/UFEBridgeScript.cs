@@ -11,6 +11,7 @@ public class UFEBridgeScript : MonoBehaviour {
 	public int enemyIndex;
 	public string enemyName;
 	public GameObject HeaderMenu;
+	private Transform mainCamera;
 	private Vector3 cameraPosition;
 	private Quaternion cameraRotation;
 
@@ -22,13 +23,12 @@ public class UFEBridgeScript : MonoBehaviour {
 
 	void Awake(){
 		mInstance = this;
-		Transform mainCamera = GameObject.FindGameObjectWithTag("MainCamera").transform;
+		mainCamera = GameObject.FindGameObjectWithTag("MainCamera").transform;
 		cameraPosition = mainCamera.position;
 		cameraRotation = mainCamera.rotation;
 	}
 
 	public void setCameraToInitialPosition(){
-		Transform mainCamera = GameObject.FindGameObjectWithTag("MainCamera").transform;
 		mainCamera.position = cameraPosition;
 		mainCamera.rotation = cameraRotation;
 	}
