@@ -195,8 +195,8 @@ public static class Program {
 		w.warmupCamera = part<Camera>("WarmupCamera", warmUp);
 		w.PlayerNewPosition = points("Walk1_", warmUp, -30, -40);
 		w.PlayerNewPosition2 = points("Walk2_", warmUp, 0, -40);
-		w.Team1 = points("Team1_", warmUp, -30, -50);
-		w.Team2 = points("Team2_", warmUp, 0, -50);
+		w.Team1 = new GameObject[10];
+		w.Team2 = new GameObject[10];
 		w.Player1StandPose = points("Stand1_", warmUp, -30, 20);
 		w.Player2StandPose = points("Stand2_", warmUp, 0, 20);
 		w.Player1LocationOrg = point("Player1Start", warmUp, -10, 0, -40);

@@ -74,15 +74,8 @@ public class SoundEffectManager : MonoBehaviour {
 			heartBeatSound.Play();
 		}
 	}
-	/// <summary>
-	/// Stop is also gated on the sound setting, so turning sound off while the heartbeat plays
-	/// leaves it running.
-	/// </summary>
 	public void stopHeartBeatSound(){
-        if (ControllerScript.isSoundOn() )
-        {
-            heartBeatSound.Stop();
-		}
+        heartBeatSound.Stop();
 	}
 	
 	public void playPlayerDeathSound(){

@@ -270,7 +270,8 @@ public class WarmUpPlayersMenuListener : MonoBehaviour {
 		}
 		
 		for(int i =0 ; i <10 ; i ++){
-			if(Check1){
+			// The copies are made half a second after Check1 is set.
+			if(Check1 && Team1[i] != null){
 				Team1[i].transform.Translate(Vector3.forward * Time.deltaTime * 9);
 				
 				if(Check4){
@@ -294,7 +295,7 @@ public class WarmUpPlayersMenuListener : MonoBehaviour {
 		}
 		
 		for(int i =0 ; i <10 ; i ++){
-			if(Check2){
+			if(Check2 && Team2[i] != null){
 				
 				Team2[i].transform.Translate(Vector3.forward * Time.deltaTime * 9);
 				if(Check5){

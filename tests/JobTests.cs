@@ -174,6 +174,7 @@ public class JobTests {
 		Assert.Contains("Music: play CrowdMusic", printed);
 		Assert.False(gone("Stage1"));
 		WarmUpPlayersMenuListener warmUp = WarmUpPlayersMenuListener.Share;
+		Assert.True(warmUp.warmupCamera.transform.localPosition.z > -80);
 		Transform player1 = GameObject.FindGameObjectWithTag("Player1").transform;
 		run("wait 1");
 		Assert.True(warmUp.Team1.All(t => t.name == "Fighter13") && warmUp.Team2.All(t => t.name == "Fighter1"));
