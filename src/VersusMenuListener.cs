@@ -79,8 +79,8 @@ public class VersusMenuListener : MonoBehaviour {
 
         // Sliders are scaled against caps of 5000 life and 2000 gauge, e.g. 2500 life shows as
         // 0.5.
-        ownhealth.value  = (float)myInfo.lifePoints/ 5000f;
-		ownGauge.value = (float)myInfo.maxGaugePoints/ 2000.0f;
+        ownhealth.value  = myInfo.lifePoints/ 5000f;
+		ownGauge.value = myInfo.maxGaugePoints/ 2000.0f;
 
         if (UFE.gameMode == GameMode.MapMode) {
             // Enemy life grows with progress, e.g. map level 5 gives 1000 + 120 * 5 = 1600 and
@@ -92,8 +92,8 @@ public class VersusMenuListener : MonoBehaviour {
             UFE.config.characters [UFEBridgeScript.instance.enemyIndex].lifePoints =1000 + 300*(UFEGameConstants.getKnockoutMatchNumber()+1);
         }
 
-        enemyHealth.value = (float)UFE.config.characters [UFEBridgeScript.instance.enemyIndex].lifePoints / 5000f;
-		enemyGauge.value = (float)UFE.config.characters [UFEBridgeScript.instance.enemyIndex].maxGaugePoints / 2000.0f;
+        enemyHealth.value = UFE.config.characters [UFEBridgeScript.instance.enemyIndex].lifePoints / 5000f;
+		enemyGauge.value = UFE.config.characters [UFEBridgeScript.instance.enemyIndex].maxGaugePoints / 2000.0f;
         
 		BackgroundMusicController.instance.gameObject.GetComponent<AudioSource> ().clip = BackgroundMusicController.instance.BMSound;
 		BackgroundMusicController.instance.play ();
@@ -130,7 +130,7 @@ public class VersusMenuListener : MonoBehaviour {
 
 	public void nextMatchButtonClicked(){
 		// The warm-up menu is created before this menu destroys itself.
-		GameObject alertDialog = Instantiate(Resources.Load("SubMenus/WarmUpPlayersMenu")) as GameObject;
+		Instantiate(Resources.Load("SubMenus/WarmUpPlayersMenu"));
 		Destroy (transform.root.gameObject);
 	}
 	public void changeEnemyIndexUp()
@@ -164,7 +164,7 @@ public class VersusMenuListener : MonoBehaviour {
                 GameConstants.setHealth(GameConstants.getCurrentPlayer(), UFE.config.player1Character.lifePoints);
                 GameConstants.updateCoins(GameConstants.getCoins() - 50);
                 GameObject.FindGameObjectWithTag("Header").GetComponent<HeaderMenuListener>().updateCoins();
-                ownhealth.value = (float)myInfo.lifePoints / 5000f;
+                ownhealth.value = myInfo.lifePoints / 5000f;
             }
             else
             {
@@ -186,7 +186,7 @@ public class VersusMenuListener : MonoBehaviour {
                 GameConstants.setStamina(GameConstants.getCurrentPlayer(), UFE.config.player1Character.maxGaugePoints);
                 GameConstants.updateCoins(GameConstants.getCoins() - 100);
                 GameObject.FindGameObjectWithTag("Header").GetComponent<HeaderMenuListener>().updateCoins();
-                ownGauge.value = (float)myInfo.maxGaugePoints / 2000f;
+                ownGauge.value = myInfo.maxGaugePoints / 2000f;
             }
             else
             {
